@@ -50,9 +50,23 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         }
 
         /// <summary>
+        /// Posts the patient with all its claims in one transaction and returns the new Patients
+        /// ID; a failure anywhere rolls the whole patient back.
+        /// </summary>
+        public static int Post(string ConnectionString, int SubscriberID, Patient patient)
+        {
+            using (DbCtx ctx = new DbCtx(ConnectionString))
+            {
+                int ID = Post(SubscriberID, patient, ctx);
+                ctx.Commit();
+                return ID;
+            }
+        }
+
+        /// <summary>
         /// Validation runs first so a bad patient throws before any row is inserted.
         /// </summary>
-        internal static void Post(int SubscriberID, Patient patient, DbCtx ctx)
+        internal static int Post(int SubscriberID, Patient patient, DbCtx ctx)
         {
             Validate(patient);
 
@@ -73,6 +87,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
 
             int ID = DAL.Insert("Patients", fields, ctx);
             DbClaim.Post(ID, patient.Claims, ctx);
+            return ID;
         }
 
         private static void Validate(Patient patient)
