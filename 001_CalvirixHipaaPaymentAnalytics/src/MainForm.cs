@@ -34,12 +34,14 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             txtControlNo = addText(p, "Control No.");
             btnIsa = addButton(p, "Search", delegate { _search.SearchISA(txtSenderQ.Text, txtSender.Text, txtControlNo.Text, "Isa"); show(dgvIsa, "Isa", Util.SetIsaColumns); });
             dgvIsa = addGrid(tabs.TabPages[0]);
+            dgvIsa.BringToFront();
 
             p = addTab(tabs, "Payment Batches");
             dtBatchFrom = addDate(p, "From");
             dtBatchTo = addDate(p, "To");
             btnBatches = addButton(p, "Search", delegate { _search.SearchBatchesByDate(dtBatchFrom.Value.Date, dtBatchTo.Value.Date, "C835"); show(dgv835, "C835", Util.SetC835Columns); });
             dgv835 = addGrid(tabs.TabPages[1]);
+            dgv835.BringToFront();
 
             p = addTab(tabs, "Claim Payments");
             txtPatientNo = addText(p, "Patient No.");
@@ -55,7 +57,8 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             btnServiceDate = addButton(p, "Search", delegate { _search.SearchClaimByServiceStartDate(dtServiceFrom.Value.Date, dtServiceTo.Value.Date, "Claims"); showClaims(); });
 
             // Claims on top; below them the chosen claim's service lines and adjustments, and the
-            // chosen service line's adjustments.
+            // chosen service line's adjustments. A filled control goes in front of the filters
+            // docked above it.
             SplitContainer split = new SplitContainer();
             split.Dock = DockStyle.Fill;
             split.Orientation = Orientation.Horizontal;
@@ -165,7 +168,6 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             dgv.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             dgv.MultiSelect = false;
             parent.Controls.Add(dgv);
-            dgv.BringToFront();
             return dgv;
         }
     }
