@@ -41,7 +41,7 @@ public class SearchClaimTests
         Assert.Empty(Rows("Isa", "Sender"));
         search.SearchISA(null, "", null, "Isa");
         Assert.Equal(2, Rows("Isa", "Sender").Length);
-        Assert.NotNull(Rows("Isa", "Sender")[0]["Created"]);
+        Assert.IsType<DateTime>(Rows("Isa", "Sender")[0]["Created"]);
     }
 
     [Fact]
