@@ -102,7 +102,6 @@ class Session
                     case 0x01: Execute(Encoding.Unicode.GetString(msg, Headers(msg), msg.Length - Headers(msg)), null, false); break;
                     case 0x03: Rpc(msg); break;
                     case 0x0E: TransactionManager(msg); break;
-                    case 0x06: Send(Done(0xFD, 0x20, 0)); break;
                 }
             }
         }
@@ -256,20 +255,6 @@ class Session
                         default: return BitConverter.ToInt64(m, pos - 8);
                     }
                 }
-            case 0x68: // BITN
-                pos++;
-                type = NpgsqlDbType.Boolean;
-                if (m[pos++] == 0) return null;
-                return m[pos++] != 0;
-            case 0x6D: // FLTN
-                {
-                    pos++;
-                    type = NpgsqlDbType.Double;
-                    int len = m[pos++];
-                    pos += len;
-                    if (len == 0) return null;
-                    return len == 4 ? BitConverter.ToSingle(m, pos - 4) : BitConverter.ToDouble(m, pos - 8);
-                }
             case 0x6A: // DECIMALN
             case 0x6C: // NUMERICN
                 {
@@ -290,8 +275,7 @@ class Session
                     int len = m[pos++];
                     pos += len;
                     if (len == 0) return null;
-                    long money = len == 4 ? BitConverter.ToInt32(m, pos - 4)
-                        : (long)BitConverter.ToInt32(m, pos - 8) << 32 | BitConverter.ToUInt32(m, pos - 4);
+                    long money = (long)BitConverter.ToInt32(m, pos - 8) << 32 | BitConverter.ToUInt32(m, pos - 4);
                     return money / 10000m;
                 }
             case 0x6F: // DATETIMN
@@ -301,7 +285,6 @@ class Session
                     int len = m[pos++];
                     pos += len;
                     if (len == 0) return null;
-                    if (len == 4) return Epoch.AddDays(BitConverter.ToUInt16(m, pos - 4)).AddMinutes(BitConverter.ToUInt16(m, pos - 2));
                     return Epoch.AddDays(BitConverter.ToInt32(m, pos - 8)).AddTicks((long)Math.Round(BitConverter.ToUInt32(m, pos - 4) * (TimeSpan.TicksPerSecond / 300.0)));
                 }
             case 0xA7: // varchar
@@ -398,7 +381,6 @@ class Session
             Type type = types[i];
             if (type == typeof(int) || type == typeof(short) || type == typeof(long)) { t.Byte(0x26); t.Byte((byte)Size(type)); }
             else if (type == typeof(bool)) { t.Byte(0x68); t.Byte(1); }
-            else if (type == typeof(double) || type == typeof(float)) { t.Byte(0x6D); t.Byte(8); }
             else if (type == typeof(decimal)) { t.Byte(0x6A); t.Byte(17); t.Byte(38); t.Byte(scales[i]); }
             else if (type == typeof(DateTime)) { t.Byte(0x6F); t.Byte(8); }
             else { t.Byte(0xE7); t.Short(8000); t.Bytes(Collation); }
@@ -419,11 +401,11 @@ class Session
                     new BigInteger(decimal.Truncate(Math.Abs(d) * (decimal)BigInteger.Pow(10, scales[i]))).TryWriteBytes(digits, out _, true);
                     t.Byte(17); t.Byte((byte)(d < 0 ? 0 : 1)); t.Bytes(digits);
                 }
-                else if (type == typeof(int) || type == typeof(short) || type == typeof(long) || type == typeof(bool) || type == typeof(double) || type == typeof(float))
+                else if (type == typeof(int) || type == typeof(short) || type == typeof(long) || type == typeof(bool))
                 {
                     if (v is DBNull) { t.Byte(0); continue; }
                     byte[] b = v is bool x ? new[] { (byte)(x ? 1 : 0) } : v is int a ? BitConverter.GetBytes(a)
-                        : v is short s ? BitConverter.GetBytes(s) : v is long l ? BitConverter.GetBytes(l) : BitConverter.GetBytes(Convert.ToDouble(v));
+                        : v is short s ? BitConverter.GetBytes(s) : BitConverter.GetBytes((long)v);
                     t.Byte((byte)b.Length); t.Bytes(b);
                 }
                 else if (type == typeof(DateTime))

@@ -13,8 +13,7 @@ namespace Calvirix.Hipaa.App.DbDAL
             { typeof(short), SqlDbType.SmallInt },
             { typeof(decimal), SqlDbType.Decimal },
             { typeof(DateTime), SqlDbType.DateTime },
-            { typeof(char), SqlDbType.Char },
-            { typeof(bool), SqlDbType.Bit }
+            { typeof(char), SqlDbType.Char }
         };
 
         /// <summary>
