@@ -17,7 +17,7 @@ namespace Calvirix.Hipaa.App.DbDAL
         };
 
         /// <summary>
-        /// One nullable field per public property of a string or value type, named as the
+        /// One nullable field per public property of a type listed above (Nullable too), named as the
         /// property; properties of other types (segments, lists, classes) are skipped.
         /// </summary>
         internal static List<DbField> GetProperties<T>(T obj)
