@@ -15,7 +15,7 @@ namespace Calvirix.Hipaa.PaymentAnalytics
 
         internal TextBox txtSenderQ, txtSender, txtControlNo, txtPatientNo, txtPatientFirst, txtPatientLast, txtInsuredFirst, txtInsuredLast;
         internal DateTimePicker dtBatchFrom, dtBatchTo, dtServiceFrom, dtServiceTo;
-        internal Button btnIsa, btnBatches, btnPatientNo, btnPatientName, btnInsuredName, btnServiceDate;
+        internal Button btnPatientNo;
         internal DataGridView dgvIsa, dgv835, dgvClaims, dgvServiceLines, dgvClaimAdjustments, dgvSLineAdjustments;
 
         internal MainForm(string conString)
@@ -32,14 +32,14 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             txtSenderQ = addText(p, "Sender Qualifier");
             txtSender = addText(p, "Sender");
             txtControlNo = addText(p, "Control No.");
-            btnIsa = addButton(p, "Search", delegate { _search.SearchISA(txtSenderQ.Text, txtSender.Text, txtControlNo.Text, "Isa"); show(dgvIsa, "Isa", Util.SetIsaColumns); });
+            addButton(p, "Search", delegate { _search.SearchISA(txtSenderQ.Text, txtSender.Text, txtControlNo.Text, "Isa"); show(dgvIsa, "Isa", Util.SetIsaColumns); });
             dgvIsa = addGrid(tabs.TabPages[0]);
             dgvIsa.BringToFront();
 
             p = addTab(tabs, "Payment Batches");
             dtBatchFrom = addDate(p, "From");
             dtBatchTo = addDate(p, "To");
-            btnBatches = addButton(p, "Search", delegate { _search.SearchBatchesByDate(dtBatchFrom.Value.Date, dtBatchTo.Value.Date, "C835"); show(dgv835, "C835", Util.SetC835Columns); });
+            addButton(p, "Search", delegate { _search.SearchBatchesByDate(dtBatchFrom.Value.Date, dtBatchTo.Value.Date, "C835"); show(dgv835, "C835", Util.SetC835Columns); });
             dgv835 = addGrid(tabs.TabPages[1]);
             dgv835.BringToFront();
 
@@ -48,13 +48,13 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             btnPatientNo = addButton(p, "Search", delegate { _search.SearchClaimByPatientNumber(txtPatientNo.Text, "Claims"); showClaims(); });
             txtPatientFirst = addText(p, "Patient First");
             txtPatientLast = addText(p, "Last");
-            btnPatientName = addButton(p, "Search", delegate { _search.SearchClaimByPatientName(txtPatientFirst.Text, txtPatientLast.Text, "Claims"); showClaims(); });
+            addButton(p, "Search", delegate { _search.SearchClaimByPatientName(txtPatientFirst.Text, txtPatientLast.Text, "Claims"); showClaims(); });
             txtInsuredFirst = addText(p, "Insured First");
             txtInsuredLast = addText(p, "Last");
-            btnInsuredName = addButton(p, "Search", delegate { _search.SearchClaimByInsuredName(txtInsuredFirst.Text, txtInsuredLast.Text, "Claims"); showClaims(); });
+            addButton(p, "Search", delegate { _search.SearchClaimByInsuredName(txtInsuredFirst.Text, txtInsuredLast.Text, "Claims"); showClaims(); });
             dtServiceFrom = addDate(p, "Service From");
             dtServiceTo = addDate(p, "To");
-            btnServiceDate = addButton(p, "Search", delegate { _search.SearchClaimByServiceStartDate(dtServiceFrom.Value.Date, dtServiceTo.Value.Date, "Claims"); showClaims(); });
+            addButton(p, "Search", delegate { _search.SearchClaimByServiceStartDate(dtServiceFrom.Value.Date, dtServiceTo.Value.Date, "Claims"); showClaims(); });
 
             // Claims on top; below them the chosen claim's service lines and adjustments, and the
             // chosen service line's adjustments. A filled control goes in front of the filters
