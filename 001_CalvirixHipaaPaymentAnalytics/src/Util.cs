@@ -58,7 +58,7 @@ namespace Calvirix.Hipaa.PaymentAnalytics
         {
             new ColumnDef("CheckOrEftNo",0,"Check or EFT No",null,true),
             new ColumnDef("PaymentDate",0,"Payment Date",null,true),
-            new ColumnDef("TxnHandlingCode",0,"Check or EFT No",null,true),
+            new ColumnDef("TxnHandlingCode",0,"Txn Handling Code",null,true),
             new ColumnDef("PaymentAmount",0,"Paid Amount","c",true), 
             new ColumnDef("CreditDebitCode",0,"C/D",null,true),
             new ColumnDef("PaymentMethodCode",0,"Pay Method",null,true),

@@ -91,7 +91,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
                 // The MIA goes into EdiSegments first so its ID can be kept on the subscriber row;
                 // a missing MIA gives null.
                 int? MiaID = DbEdiSegment.Post(Sub.MIA, ctx);
-                fields.Add(new DbField("MiaID", MiaID, System.Data.SqlDbType.Int, false));
+                fields.Add(new DbField("MiaID", MiaID, System.Data.SqlDbType.Int, true));
 
                 fields.Add(new DbField("PersonID", PersonID, System.Data.SqlDbType.Int, false));
                 fields.Add(new DbField("PayerID", PayerID, System.Data.SqlDbType.Int, true));
