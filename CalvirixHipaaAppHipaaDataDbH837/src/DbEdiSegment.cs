@@ -97,12 +97,12 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         /// Joins elements with tabs, for example {"DTP","472","D8"} gives "DTP\t472\tD8"; a null
         /// element becomes an empty field and the leading tab is dropped.
         /// </summary>
-        private static string segment2String(List<string> mia)
+        private static string segment2String(List<string> values)
         {
             string str = null;
-            if (mia != null)
+            if (values != null)
             {
-                foreach (string value in mia)
+                foreach (string value in values)
                     str = str + "\t" + value;
                 if (str != null && str.Length > 0 && str.Substring(0, 1) == "\t")
                     str = str.Substring(1, str.Length - 1);

@@ -163,9 +163,9 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             string s = "Select * from PmtAdjustments where ClaimPmtId=" + ClaimPmtID.ToString();
             search(s, tbl);
         }
-        internal void GetSLinesAdjustments(int slAdjustmentID, string tbl)
+        internal void GetSLinesAdjustments(int ServiceLinePmtID, string tbl)
         {
-            string s = "Select * from PmtAdjustments where ServiceLinePmtId=" + slAdjustmentID.ToString();
+            string s = "Select * from PmtAdjustments where ServiceLinePmtId=" + ServiceLinePmtID.ToString();
             search(s, tbl);
         }
         private void search(string sSql, string tbl)

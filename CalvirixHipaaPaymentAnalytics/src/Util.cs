@@ -14,13 +14,13 @@ namespace Calvirix.Hipaa.PaymentAnalytics
         #region Column Definition
         private class ColumnDef
         {
-            public ColumnDef(string n, int index, string c, string f, bool v)
+            public ColumnDef(string name, int index, string caption, string format, bool visible)
             {
-                Name = n;
+                Name = name;
                 DisplayIndex = index;
-                Caption = c;
-                Visible = v;
-                Format = f;
+                Caption = caption;
+                Visible = visible;
+                Format = format;
             }
             public string Name { get; set; }
             public int DisplayIndex { get; set; }
