@@ -35,8 +35,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
             fields.Add(new DbField("DEs", segment2String(values), System.Data.SqlDbType.VarChar, true));
             fields.Add(new DbField("CompDelimiter", delimiter, System.Data.SqlDbType.Char, true));
 
-            int EdiSegmentID = DAL.Insert("EdiSegments", fields, ctx);
-            return EdiSegmentID;
+            return DAL.Insert("EdiSegments", fields, ctx);
         }
 
         /// <summary>
@@ -69,8 +68,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
             fields.Add(new DbField("DEs", segment2String(values), System.Data.SqlDbType.VarChar, true));
             fields.Add(new DbField("CompDelimiter", delimiter, System.Data.SqlDbType.Char, true));
 
-            int EdiSegmentID = DAL.Insert(table, fields, ctx);
-            return EdiSegmentID;
+            return DAL.Insert(table, fields, ctx);
         }
 
         /// <summary>

@@ -22,9 +22,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
             fields.Add(new DbField("RefCode", note.Qualifier, System.Data.SqlDbType.Char, false));
             fields.Add(new DbField("Description", note.Code, System.Data.SqlDbType.VarChar, true));
 
-            int ID = DAL.Insert(table, fields, ctx);
-
-            return ID;
+            return DAL.Insert(table, fields, ctx);
         }
 
 

@@ -83,7 +83,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
             fields.Add(new DbField("CasualtyClaimNo", patient.CasualtyClaimNo, System.Data.SqlDbType.VarChar, true));
             // The contact is stored as text only when present; otherwise the column is not sent.
             if (patient.CasualtyClaimContact != null)
-                fields.Add(new DbField("CasualtyClaimContact", (patient.CasualtyClaimContact).ToString(), System.Data.SqlDbType.VarChar, true));
+                fields.Add(new DbField("CasualtyClaimContact", patient.CasualtyClaimContact.ToString(), System.Data.SqlDbType.VarChar, true));
 
             int ID = DAL.Insert("Patients", fields, ctx);
             DbClaim.Post(ID, patient.Claims, ctx);

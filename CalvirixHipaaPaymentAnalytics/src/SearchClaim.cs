@@ -106,10 +106,9 @@ namespace Calvirix.Hipaa.PaymentAnalytics
         /// </summary>
         private string SelectClaimPmt()
         {
-            string s = "Select C.*, (P.first+' '+P.last) as PatientName, (P.IdCodeQualifier+':'+P.IdCode) as PatientID,"
+            return "Select C.*, (P.first+' '+P.last) as PatientName, (P.IdCodeQualifier+':'+P.IdCode) as PatientID,"
                 + "(I.first+' '+I.last) as InsuredName, (I.IdCodeQualifier+':'+I.IdCode) as InsuredID"
                 + " FROM ClaimPmts C Inner Join EntityNames P on C.PatientNameId=P.ID Inner Join EntityNames I on C.InsuredNameId=I.ID ";
-            return s;
         }
         // get lines of serviceLine payment
         internal void GetServiceLines(int ClaimPmtID, string tbl)
