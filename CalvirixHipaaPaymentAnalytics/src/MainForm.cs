@@ -69,7 +69,7 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             details.Dock = DockStyle.Fill;
             details.ColumnCount = 3;
             details.RowCount = 1;
-            for (int i = 0; i < 3; i++) details.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33));
+            for (int i = 0; i < details.ColumnCount; i++) details.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33));
             split.Panel2.Controls.Add(details);
             dgvServiceLines = addGrid(details);
             dgvClaimAdjustments = addGrid(details);
