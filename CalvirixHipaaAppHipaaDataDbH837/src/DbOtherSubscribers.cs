@@ -75,7 +75,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         }
 
         /// <summary>
-        /// Mirrors OtherSubsI but uses institutional roles and stores the MIA segment.
+        /// Mirrors OtherSubsP but uses institutional roles and stores the MIA segment.
         /// </summary>
         private static void OtherSubsI(int ClaimID, List<OtherSubscriber> OtherSubs, DbCtx ctx)
         {
