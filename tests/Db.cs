@@ -22,7 +22,7 @@ static class Db
     {
         using (DbCtx ctx = new DbCtx(ConnectionString))
         {
-            int ID = DAL.Insert(table, ClassRefection.GetProperties(row), ctx);
+            int ID = DAL.Insert(table, ClassReflection.GetProperties(row), ctx);
             ctx.Commit();
             return ID;
         }

@@ -42,7 +42,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
 
                 // Reflected properties form the base field list; the columns added below must not
                 // share a name with those properties.
-                List<DbField> fields = ClassRefection.GetProperties<OtherSubscriber>(Sub);
+                List<DbField> fields = ClassReflection.GetProperties<OtherSubscriber>(Sub);
 
                 fields.Add(new DbField("ClaimID", ClaimID, System.Data.SqlDbType.Int, false));
                 // Professional claims have no MIA segment, so MiaID is always NULL here.
@@ -84,7 +84,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
                 int? PersonID = DbPerson.Post(Sub.OtherSubscriberPerson, ctx);
                 int? PayerID = DbPayer.Post(Sub.OtherPayer, ctx);
 
-                List<DbField> fields = ClassRefection.GetProperties<OtherSubscriber>(Sub);
+                List<DbField> fields = ClassReflection.GetProperties<OtherSubscriber>(Sub);
 
                 fields.Add(new DbField("ClaimID", ClaimID, System.Data.SqlDbType.Int, false));
 

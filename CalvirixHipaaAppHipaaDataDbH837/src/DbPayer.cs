@@ -11,7 +11,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         internal static int? Post(Payer payer, DbCtx ctx)
         {
             if (payer == null) return null;
-            return DAL.Insert("Payers", ClassRefection.GetProperties<Payer>(payer), ctx);
+            return DAL.Insert("Payers", ClassReflection.GetProperties<Payer>(payer), ctx);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         internal static int? Post(Person person, DbCtx ctx)
         {
             if (person == null) return null;
-            return DAL.Insert("Persons", ClassRefection.GetProperties<Person>(person), ctx);
+            return DAL.Insert("Persons", ClassReflection.GetProperties<Person>(person), ctx);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Calvirix.Hipaa.App.HipaaDataDb.H837
         internal static int? Post(Provider provider, DbCtx ctx)
         {
             if (provider == null) return null;
-            return DAL.Insert("Providers", ClassRefection.GetProperties<Provider>(provider), ctx);
+            return DAL.Insert("Providers", ClassReflection.GetProperties<Provider>(provider), ctx);
         }
     }
 }

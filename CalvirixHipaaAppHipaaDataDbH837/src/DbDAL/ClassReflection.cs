@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace Calvirix.Hipaa.App.DbDAL
 {
-    static class ClassRefection
+    static class ClassReflection
     {
         private static readonly Dictionary<Type, SqlDbType> sqlTypes = new Dictionary<Type, SqlDbType> {
             { typeof(string), SqlDbType.VarChar },
