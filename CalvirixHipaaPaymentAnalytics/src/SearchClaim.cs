@@ -124,8 +124,7 @@ namespace Calvirix.Hipaa.PaymentAnalytics
             DataTable dt = _ds.Tables[tbl];
             // Derived columns are added only when missing. A fresh fill from search always lacks
             // them, so each new result gets computed values.
-            bool add = !dt.Columns.Contains("HCPCS");
-            if (add)
+            if (!dt.Columns.Contains("HCPCS"))
             {
                 DataColumn dc = new DataColumn("HCPCS", typeof(string));
                 dc.AllowDBNull = true;
